@@ -23,12 +23,16 @@ public class Spawner : MonoBehaviour
             Objetos[Seleccion].SetActive(true);
             Invoke("Spawn", Random.Range(3,10));
         }
-        else
+        else if (System.Array.Exists(Objetos, objeto => !objeto.activeSelf))
         {
-            // This pick is overwritten when Spawn repeats. If every object is active, the
-            // recursion never ends and overflows the stack.
+            // This pick is overwritten when Spawn repeats.
             Seleccion = Random.Range(0,Objetos.Length);
             Spawn();
+        }
+        else
+        {
+            // Every object is shown: try again later.
+            Invoke("Spawn", Random.Range(3,10));
         }
     } 
 
