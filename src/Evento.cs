@@ -44,7 +44,7 @@ public class Evento : MonoBehaviour
         // skipped first call if pressed before the 0.1 s timed call has run.
         if (Input.GetKeyDown("e"))
         {
-            NumeroDeEvento = Random.Range(0, 21);
+            NumeroDeEvento = Random.Range(0, 19);
             Eventos();
         }
         if (Input.GetKeyDown("r"))
@@ -70,7 +70,7 @@ public class Evento : MonoBehaviour
     {
         // The index is drawn from 0 to minijuegos.Length - 1.
         numeroMiniJuego = Random.Range(0, minijuegos.Length);
-        minijuegos[0].SetActive(true);
+        minijuegos[numeroMiniJuego].SetActive(true);
         // The method name is built from the drawn index: index 0 calls IniciarMinijuego0 ten
         // seconds later. Every index in range needs a method with that exact name.
         Invoke("IniciarMinijuego" + numeroMiniJuego, 10);
@@ -79,9 +79,8 @@ public class Evento : MonoBehaviour
     void IniciarMinijuego0()
     {
         objPuntaje.SetActive(true);
-        // Draws a new index rather than reusing numeroMiniJuego. Every entry of minijuegos must
-        // carry a Minijuego00 component, or GetComponent returns null here.
-        minijuegos[Random.Range(0, minijuegos.Length)].GetComponent<Minijuego00>().Iniciar();
+        // Starts the minigame that SeleccionarMinijuego drew and activated.
+        minijuegos[numeroMiniJuego].GetComponent<Minijuego00>().Iniciar();
     }
 
     /// <summary>
@@ -98,9 +97,8 @@ public class Evento : MonoBehaviour
 
         void Eventos()
     {
-        // Random.Range with ints excludes the maximum, so this draws 0 to 20. Only 0 to 18 have
-        // cases. A draw of 19 or 20 plays the sound but changes no money and shows no banner.
-        NumeroDeEvento = Random.Range(0, 21);
+        // Random.Range with ints excludes the maximum, so this draws 0 to 18, one for each case.
+        NumeroDeEvento = Random.Range(0, 19);
         // Stays 0 only until the end of the first call. After that, every call goes through the
         // switch.
         if (PrimeraVez == 1)

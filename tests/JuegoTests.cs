@@ -55,7 +55,7 @@ public class JuegoTests : IDisposable
     }
 
     /// <summary>
-    /// Presses E until an event with an amount comes (draws 19 and 20 have none, case 8 is always 0);
+    /// Presses E until an event with an amount comes (case 8 is always 0);
     /// the money moves by what the banner says.
     /// </summary>
     int EventoConMonto()
@@ -65,7 +65,7 @@ public class JuegoTests : IDisposable
             int antes = escena.Admin.PuntosBs;
             escena.Ejecutar("tecla e");
             Match monto = Regex.Match(escena.Evento.TextoRecompensa.text ?? "", @"^([+-]?) ?(\d+) Bsf$");
-            if (escena.Evento.NumeroDeEvento <= 18 && escena.Evento.NumeroDeEvento != 8)
+            if (escena.Evento.NumeroDeEvento != 8)
             {
                 int valor = int.Parse(monto.Groups[2].Value);
                 Assert.Equal(monto.Groups[1].Value == "-" ? -valor : valor, escena.Admin.PuntosBs - antes);
