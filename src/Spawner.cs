@@ -19,7 +19,7 @@ public class Spawner : MonoBehaviour
        Seleccion = Random.Range(0,Objetos.Length); 
        if (!Objetos[Seleccion].activeSelf)
         {
-            Objetos[Seleccion].transform.position = new Vector3(PosicionSpawn.position.x, PosicionSpawn.position.y, PosicionSpawn.position.z);
+            Objetos[Seleccion].transform.position = PosicionSpawn.position;
             Objetos[Seleccion].SetActive(true);
             Invoke("Spawn", Random.Range(3,10));
         }
