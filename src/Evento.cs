@@ -217,7 +217,7 @@ public class Evento : MonoBehaviour
                     Titulo.text = "¿Hay algún problema oficial?";
                     Texto.text = "Fuiste de Compras y de regreso a tu casa, a altas horas de la noche, te detienen unos oficiales de policía y solamente te revisan, por seguridad, claro.";
                     // With no sign, the reward line reads "0 Bsf".
-                    TextoRecompensa.text = string.Empty + Valor + " Bsf";
+                    TextoRecompensa.text = Valor + " Bsf";
                     Anim.SetTrigger("Menu");
                     BannerObj.SetActive(true);
                     break;

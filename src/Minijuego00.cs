@@ -41,7 +41,7 @@ public class Minijuego00 : MonoBehaviour
             CancelInvoke("Instanciando");
             eventoScript.TerminarUnMinijuego(Puntos);
             ObjsInstanciados = 0;
-            PuntosText.text = string.Empty + 0;
+            PuntosText.text = "0";
             Puntos = 0;
         }
     }
@@ -54,6 +54,6 @@ public class Minijuego00 : MonoBehaviour
             Valor *= Nivel.Nivel;
         }
         Puntos += Valor;
-        PuntosText.text = string.Empty + Puntos;
+        PuntosText.text = Puntos.ToString();
     }
 }
